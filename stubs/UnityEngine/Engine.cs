@@ -243,6 +243,10 @@ namespace StandIn
             if (!found) Debug.LogError($"SendMessage {message} has no receiver!");
         }
 
+        /// <summary>Host: the parameter type of the first method of that name on the object's behaviours.</summary>
+        public static Type ParameterType(GameObject g, string method) => g.components.OfType<MonoBehaviour>()
+            .Select(b => Method(b.GetType(), method)?.GetParameters().FirstOrDefault()?.ParameterType).FirstOrDefault(t => t != null);
+
         // Coroutines: run to the first yield at once, then resumed after Update when their wait is over.
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
