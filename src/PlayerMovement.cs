@@ -238,6 +238,7 @@ public class PlayerMovement : MonoBehaviour
         var ha = 手机摇杆.Horizontal;
 
         lineRenender.SetPosition(0, transform.position);
+        Gou();
 
         if (isGround)
         {
@@ -385,8 +386,7 @@ public class PlayerMovement : MonoBehaviour
         for (var i = 0; i < 3; i++)
         {
             yield return new WaitForSecondsRealtime(0.15f);
-            // Polls W directly, not the rebindable jump key.
-            if (!GetKey(KeyCode.W) && !jumB.isDown)
+            if (!GetKey(跳跃键) && !jumB.isDown)
             {
                 jumoPressed = false;
                 // Each early release trims 2 from vertical speed, up to three times over 0.45

@@ -33,7 +33,7 @@ public class 电梯 : MonoBehaviour
         // The loop gives up after at most 1000 frames.
         for (int i=0; i<1000; i++)
         {
-            Vector3.Lerp(dt.position,target.position,0.1f*Time.deltaTime);
+            dt.position=Vector3.Lerp(dt.position,target.position,0.1f*Time.deltaTime);
             if (Vector3.Distance(dt.position,target.position)<0.1f)
             {
                 break;

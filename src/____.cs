@@ -39,7 +39,12 @@ public class 更改键位 : MonoBehaviour
 
     public void UpdateTexts()//更改文本
     {
-           
+        KeyCode[] keys={m.冲刺键,m.跳跃键,m.左移动,m.右移动,m.居合键,m.格挡,m.互动键位,m.攻击键,m.切换武器键,m.技能1,m.技能2,m.技能3};
+        string[] names={"冲刺键","跳跃键","左移动","右移动","居合斩","格挡键","互动键","攻击键","切换武器键","技能1","技能2","技能3"};
+        for (int i=0; i<keys.Length; i++)
+        {
+            键位名[i].text=names[i]+keys[i];
+        }
     }
 
     /// <summary>
