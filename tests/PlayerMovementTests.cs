@@ -1,5 +1,8 @@
 using StandIn;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 public class PlayerMovementTests : SceneTest
@@ -47,5 +50,49 @@ public class PlayerMovementTests : SceneTest
         player.GetComponent<PlayerMovement>().跳跃键 = KeyCode.UpArrow;
         Engine.Frames(30, KeyCode.UpArrow);
         Assert.True(player.GetComponent<Rigidbody2D>().velocity.y > 3);
+    }
+
+    [Fact]
+    public void TouchingACoinCountsItAndDestroysIt()
+    {
+        Engine.Frames(90, KeyCode.D);
+        Assert.Equal(1, player.GetComponent<PlayerMovement>().coin);
+        Assert.Equal("1", Find<Text>("Coins").text);
+        Assert.Null(GameObject.Find("SceneCoin"));
+    }
+
+    [Fact]
+    public void TouchAndKeyboardShareTheDashCooldownAndLockingStopsRunning()
+    {
+        var move = player.GetComponent<PlayerMovement>();
+        Engine.Frames(100);
+        Engine.Frames(1, KeyCode.H);
+        Find<ButttonE>("Dash").OnPointerDown(new PointerEventData());
+        Engine.Frames(60);
+        Assert.Equal(-1, Find<back>("延乔").压力点);
+
+        move.IsLocked = true;
+        var x = player.transform.position.x;
+        Engine.Frames(10, KeyCode.A);
+        Assert.Equal(x, player.transform.position.x);
+    }
+
+    [Fact]
+    public void TheTouchJumpWorksOnlyInTheAirAndWallJumpNeedsBoss1()
+    {
+        Engine.Frames(30);
+        var jump = Find<Button>("Jump");
+        jump.onClick.Invoke();
+        Assert.Equal(0, player.GetComponent<Rigidbody2D>().velocity.y);
+        Engine.Frames(10, KeyCode.W);
+        Engine.Frames(20);
+        jump.onClick.Invoke();
+        Assert.Equal(15, player.GetComponent<Rigidbody2D>().velocity.y);
+
+        Assert.False(player.GetComponent<PlayerMovement>().CanWallJump);
+        PlayerPrefs.SetString("boss1", "");
+        SceneManager.LoadScene(0);
+        Engine.Frames(1);
+        Assert.True(player.GetComponent<PlayerMovement>().CanWallJump);
     }
 }

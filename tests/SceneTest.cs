@@ -12,7 +12,7 @@ public abstract class SceneTest
 {
     protected SceneTest()
     {
-        Engine.PrefsFile = Path.Combine(Path.GetTempPath(), "stand-in-tests", "PlayerPrefs.txt");
+        Engine.PrefsFile = Path.Combine(Path.GetTempPath(), "stand-in-tests-PlayerPrefs.txt");
         Engine.Reset();
         GameScene.Register();
         SceneManager.LoadScene(0);
