@@ -182,6 +182,8 @@ public static class GameScene
         move.bac = posture;
         move.二段跳 = true;
 
+        Add<Button>("QuitButton", hud).onClick.AddListener(move.ExitGame);
+
         var health = player.AddComponent<HealthController>();
         health.Health = 80;
         health.HealthSlider = healthBar;
