@@ -130,7 +130,5 @@ namespace UnityEngine
 
         /// <summary>min inclusive, max exclusive; min when max is not above it.</summary>
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-
-        public static float Range(float min, float max) => min + (float) rng.NextDouble() * (max - min);
     }
 }
