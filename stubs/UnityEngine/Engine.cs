@@ -229,18 +229,19 @@ namespace StandIn
             return true;
         }
 
-        internal static void Message(GameObject g, string message, object arg)
+        /// <summary>Calls the message on every behaviour of the object; false when none has it.</summary>
+        internal static bool Message(GameObject g, string message, object arg)
         {
+            var found = false;
             foreach (var b in g.components.OfType<MonoBehaviour>().ToArray())
                 if (!g.destroyed)
-                    Call(b, message, arg);
+                    found |= Call(b, message, arg);
+            return found;
         }
 
         internal static void Send(GameObject g, string message, object arg)
         {
-            var found = false;
-            foreach (var b in g.components.OfType<MonoBehaviour>().ToArray()) found |= Call(b, message, arg);
-            if (!found) Debug.LogError($"SendMessage {message} has no receiver!");
+            if (!Message(g, message, arg)) Debug.LogError($"SendMessage {message} has no receiver!");
         }
 
         /// <summary>Host: the parameter type of the first method of that name on the object's behaviours.</summary>

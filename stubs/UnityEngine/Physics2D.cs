@@ -127,13 +127,14 @@ namespace UnityEngine
         internal static void Step()
         {
             var all = All();
+            var solids = all.Where(c => !c.isTrigger && c.GetComponent<Rigidbody2D>() == null).ToList();
             foreach (var body in Engine.Live().Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b != null).ToArray())
             {
                 float dt = Time.fixedDeltaTime;
                 var v = body.velocity + gravity * (body.gravityScale * dt);
                 body.transform.position += (Vector3) (v * dt);
                 foreach (var me in all.Where(c => c.gameObject == body.gameObject && !c.isTrigger))
-                foreach (var solid in all.Where(c => !c.isTrigger && c.GetComponent<Rigidbody2D>() == null))
+                foreach (var solid in solids)
                 {
                     var depth = me.Overlap(solid);
                     if (depth.x <= 0 || depth.y <= 0) continue;
