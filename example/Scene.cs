@@ -169,8 +169,8 @@ public static class GameScene
         move.AS = audio;
         move.gruondCheck = check.transform;
         move.groud = 1 << Ground;
-        move.dof = PassLayer;
-        move.c = PlayerLayer;
+        move.dof = 1 << PassLayer;
+        move.c = 1 << PlayerLayer;
         move.rightOffset = new Vector2(0.6f, 0);
         move.leftOffset = new Vector2(-0.6f, 0);
         move.CoinUI = coinText;

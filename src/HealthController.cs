@@ -154,12 +154,11 @@ public class HealthController : MonoBehaviour
     public GameObject red;
     public void GetHurt(float f)
     {
-        // An invulnerable hit still triggers hit-stop but is not skipped here; only IsPassThrough
-        // returns early.
+        // An invulnerable hit triggers hit-stop only; it deals no damage.
         if (isWuDi)
         {
             StartCoroutine(zanting());
-
+            return;
         }
 
         if (IsPassThrough == true)
@@ -167,15 +166,15 @@ public class HealthController : MonoBehaviour
             return;
         }
 
+        var 原血量 = Health;
         Health -= f;
         HealthSlider.value = Health;
         // Knockback of 400 force units away from the facing direction, applied before the death
         // check.
         Bac(-400);
 
-        // Death can start on every hit while Health stays at or below zero, so repeated hits start
-        // repeated death coroutines.
-        if (Health <= 0)
+        // Death starts only on the hit that takes Health to zero or below, not on later hits.
+        if (Health <= 0 && 原血量 > 0)
         {
             StartCoroutine(死亡判定());
         }

@@ -147,7 +147,7 @@ public class PlayerMovement : MonoBehaviour
                         rigidbody.velocity = new Vector2(rigidbody.velocity.x, 15);
                         jumpCount--;
                         jumoPressed = false;
-                        StartCoroutine(跳跃中断());
+                        跳跃中断协程 = StartCoroutine(跳跃中断());
                     }
                 }
             }
@@ -329,19 +329,20 @@ public class PlayerMovement : MonoBehaviour
         GetComponent<HealthController>().isWuDi = false;
     }
 
+    private Coroutine 跳跃中断协程;
+
     public IEnumerator 冲刺()
     {
         isDash = true;
         GetComponent<HealthController>().isWuDi = true;
         this.rigidbody.gravityScale = 0f;
-        // A fresh coroutine instance is passed here, so a running jump cut is not stopped.
-        StopCoroutine(跳跃中断());
+        // Stops the running jump cut, if any, so it does not change the dash's velocity.
+        if (跳跃中断协程 != null) StopCoroutine(跳跃中断协程);
         this.rigidbody.velocity = new Vector2(12.5f * face, 0.2f);
         bx2d.enabled = true;
         cp2d.enabled = false;
-        // Casting the mask to int sets the layer index to the mask value, which is equal only when
-        // the mask is a single layer of index 0 or 1.
-        gameObject.layer = (int) dof;
+        // The masks each hold one layer; the object's layer is that layer's index.
+        gameObject.layer = (int) Mathf.Log(dof.value, 2);
         bac.压力点加(-1);
         StartCoroutine(CooldownLock());
         yield return new WaitForSecondsRealtime(0.1f);
@@ -357,7 +358,7 @@ public class PlayerMovement : MonoBehaviour
         this.rigidbody.gravityScale = 1f;
         bx2d.enabled = false;
         cp2d.enabled = true;
-        gameObject.layer = (int) c;
+        gameObject.layer = (int) Mathf.Log(c.value, 2);
         this.rigidbody.velocity = Vector2.zero;
     }
 
@@ -365,12 +366,12 @@ public class PlayerMovement : MonoBehaviour
     {
         bx2d.enabled = true;
         cp2d.enabled = false;
-        gameObject.layer = (int) dof;
+        gameObject.layer = (int) Mathf.Log(dof.value, 2);
         GetComponent<HealthController>().IsPassThrough = true;
         yield return new WaitForSecondsRealtime(1f);
         bx2d.enabled = false;
         cp2d.enabled = true;
-        gameObject.layer = (int) c;
+        gameObject.layer = (int) Mathf.Log(c.value, 2);
         GetComponent<HealthController>().IsPassThrough = false;
     }
 
@@ -441,7 +442,7 @@ public class PlayerMovement : MonoBehaviour
             rigidbody.velocity = new Vector2(rigidbody.velocity.x, 15);
             jumpCount--;
             jumoPressed = false;
-            StartCoroutine(跳跃中断());
+            跳跃中断协程 = StartCoroutine(跳跃中断());
             t = 0.22f;
         }
     }
@@ -457,13 +458,9 @@ public class PlayerMovement : MonoBehaviour
             // Falling gets extra gravity, except during a dash, which sets gravity to zero.
             rigidbody.velocity += Vector2.up * Physics2D.gravity.y * (fallMultiplier - 1) * Time.deltaTime;
         }
-        else if (rigidbody.velocity.y > 0 && !GetKey(跳跃键)) //增加按键长按，以适应重力
+        else if (rigidbody.velocity.y > 0 && !GetKey(跳跃键) && !jumB.isDown) //增加按键长按，以适应重力
         {
-            // Releasing either jump input while rising adds extra gravity for a shorter jump.
-            rigidbody.velocity += Vector2.up * Physics2D.gravity.y * (lowJumpMultiplier - 1) * Time.deltaTime;
-        }
-        else if (rigidbody.velocity.y > 0 && !jumB.isDown)
-        {
+            // Rising with neither jump input held adds extra gravity for a shorter jump.
             rigidbody.velocity += Vector2.up * Physics2D.gravity.y * (lowJumpMultiplier - 1) * Time.deltaTime;
         }
     }

@@ -33,6 +33,7 @@ public class HealthControllerTests : SceneTest
     {
         Engine.Frames(1);
         Enemy.GetHurt(40);
+        Enemy.GetHurt(10);
         Engine.Frames(5);
         var enemy = GameObject.Find("Enemy");
         Assert.Equal(1 + 3, GameObject.FindGameObjectsWithTag("JB").Length);
@@ -69,7 +70,7 @@ public class HealthControllerTests : SceneTest
         h.StartCoroutine(h.拼刀());
         h.GetHurt(10);
         Assert.Equal(0.1f, Time.timeScale);
-        Assert.Equal(70, h.Health);
+        Assert.Equal(80, h.Health);
         Engine.Frames(13);
         Assert.True(h.isWuDi);
         Assert.Equal(1, Time.timeScale);

@@ -24,7 +24,9 @@ public class PlayerMovementTests : SceneTest
         Assert.Equal(1, player.transform.position.y, 2);
 
         Engine.Frames(1, KeyCode.H);
+        Assert.Equal(GameScene.PassLayer, player.layer);
         Engine.Frames(60);
+        Assert.Equal(GameScene.PlayerLayer, player.layer);
         Engine.Frames(1, KeyCode.H);
         Assert.Equal(-1, posture.压力点);
         Engine.Frames(60);
@@ -49,7 +51,7 @@ public class PlayerMovementTests : SceneTest
         Engine.Frames(30);
         player.GetComponent<PlayerMovement>().跳跃键 = KeyCode.UpArrow;
         Engine.Frames(30, KeyCode.UpArrow);
-        Assert.True(player.GetComponent<Rigidbody2D>().velocity.y > 3);
+        Assert.True(player.GetComponent<Rigidbody2D>().velocity.y > 10, "only gravity slows a held jump");
     }
 
     [Fact]

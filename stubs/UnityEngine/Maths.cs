@@ -120,6 +120,7 @@ namespace UnityEngine
     {
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => Clamp(v, 0, 1);
+        public static float Log(float f, float p) => (float) Math.Log(f, p);
     }
 
     public static class Random

@@ -144,6 +144,8 @@ namespace UnityEngine
             StartCoroutine((IEnumerator) Engine.Method(GetType(), methodName).Invoke(this, new[] { value }));
 
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(routine);
+
+        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(routine.routine);
     }
 
     public sealed class Coroutine
