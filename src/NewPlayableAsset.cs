@@ -30,6 +30,6 @@ public class NewPlayableAsset : PlayableAsset
         x.IsStopped=this.IsStoped;
         x.pd=this.pd;
         
-        return ScriptPlayable<global::DUIHUA>.Create(graph, x,0);//使脚本生效
+        return ScriptPlayable<DUIHUA>.Create(graph, x,0);//使脚本生效
     }
 }

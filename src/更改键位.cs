@@ -58,63 +58,63 @@ public class 更改键位 : MonoBehaviour
         // pressedKey is used again.
         switch (i)
         {
-            case 6: m.互动键位=(pressedKey);
-                message.互动键位=(pressedKey);
+            case 6: m.互动键位=pressedKey;
+                message.互动键位=pressedKey;
                 键位名[6].text="互动键"+pressedKey;
                 break;
-            case 8: m.切换武器键=(pressedKey);
-                message.切换武器键=(pressedKey);
+            case 8: m.切换武器键=pressedKey;
+                message.切换武器键=pressedKey;
                 键位名[8].text="切换武器键"+pressedKey;
 
                 break;
-            case 3: m.右移动=(pressedKey);
-                message.右移动=(pressedKey);
+            case 3: m.右移动=pressedKey;
+                message.右移动=pressedKey;
                 键位名[3].text="右移动"+pressedKey;
 
                 break;
-            case 2: m.左移动=(pressedKey);
-                message.左移动=(pressedKey);
+            case 2: m.左移动=pressedKey;
+                message.左移动=pressedKey;
                 键位名[2].text="左移动"+pressedKey;
 
                 break;
-            case 0: m.冲刺键=(pressedKey);
-                message.冲刺键=(pressedKey);
+            case 0: m.冲刺键=pressedKey;
+                message.冲刺键=pressedKey;
                 键位名[0].text="冲刺键"+pressedKey;
 
                 break;
-            case 1: m.跳跃键=(pressedKey);
-                message.跳跃键=(pressedKey);
+            case 1: m.跳跃键=pressedKey;
+                message.跳跃键=pressedKey;
                 键位名[1].text="跳跃键"+pressedKey;
 
                 break;
-            case 7: m.攻击键=(pressedKey);
-                message.攻击键=(pressedKey);
+            case 7: m.攻击键=pressedKey;
+                message.攻击键=pressedKey;
                 键位名[7].text="攻击键"+pressedKey;
 
                 break;
-            case 5: m.格挡=(pressedKey);
-                message.格挡=(pressedKey);
+            case 5: m.格挡=pressedKey;
+                message.格挡=pressedKey;
 
                 键位名[5].text="格挡键"+pressedKey;
 
                 break;
-            case 4: m.居合键=(pressedKey);
-                message.居合键=(pressedKey);
+            case 4: m.居合键=pressedKey;
+                message.居合键=pressedKey;
                 键位名[4].text="居合斩"+pressedKey;
 
                 break;
-            case 9: m.技能1=(pressedKey);
-                message.技能1=(pressedKey);
+            case 9: m.技能1=pressedKey;
+                message.技能1=pressedKey;
                 键位名[9].text="技能1"+pressedKey;
 
                 break;
-            case 10: m.技能2=(pressedKey);
-                message.技能2=(pressedKey);
+            case 10: m.技能2=pressedKey;
+                message.技能2=pressedKey;
                 键位名[10].text="技能2"+pressedKey;
 
                 break;
-            case 11: m.技能3=(pressedKey);
-                message.技能3=(pressedKey);
+            case 11: m.技能3=pressedKey;
+                message.技能3=pressedKey;
                 键位名[11].text="技能3"+pressedKey;
 
                 break;

@@ -25,12 +25,12 @@ public class 血条爆出 : MonoBehaviour
         prefb.GetComponent<Animator>().SetTrigger("b");
         b.本体.fillAmount = f;
 
-        float num1 = s.value / s.maxValue;
+        float 比例 = s.value / s.maxValue;
             
         // For example, 30 of 100 health left gives a 遮罩 fill of 0.7.
-        b.遮罩.fillAmount = 1 - num1;
+        b.遮罩.fillAmount = 1 - 比例;
 
-        f = num1;
+        f = 比例;
 
     }
 }

@@ -45,10 +45,10 @@ public class 通用AI : MonoBehaviour
     }
     private bool touchWall()
     {
-       // The (bool) casts use Collider2D's implicit conversion, so a null result counts as false.
-       // Either probe circle touching a groud collider counts as a wall.
-       return (bool)Physics2D.OverlapCircle((Vector2)transform.position + rightOffset, collisionRadius, groud)
-              || (bool)Physics2D.OverlapCircle((Vector2)transform.position + leftOffset, collisionRadius, groud);
+       // A collider converts to true and null to false, so either probe circle touching a groud
+       // collider counts as a wall.
+       return Physics2D.OverlapCircle((Vector2)transform.position + rightOffset, collisionRadius, groud)
+              || Physics2D.OverlapCircle((Vector2)transform.position + leftOffset, collisionRadius, groud);
     }
     void Start()
     {
@@ -388,7 +388,7 @@ public class 通用AI : MonoBehaviour
             RaycastHit2D hit1=Physics2D.Raycast(ray.origin,ray.direction,刀气长度,layerMask);//射线与攻击范围碰撞检测
             if (hit1.collider!=null&&hit1.transform.gameObject.CompareTag("Player"))//打中玩家
             {
-                (Player).GetComponent<HealthController>().GetHurt(伤害);//扣血
+                Player.GetComponent<HealthController>().GetHurt(伤害);//扣血
             }
         }
         else
@@ -398,7 +398,7 @@ public class 通用AI : MonoBehaviour
             RaycastHit2D hit1=Physics2D.Raycast(ray.origin,ray.direction,刀气长度,layerMask);//射线与攻击范围碰撞检测
             if (hit1.collider!=null&&hit1.transform.gameObject.CompareTag("Player"))//打中玩家
             {
-                (Player).GetComponent<HealthController>().GetHurt(伤害);//扣血
+                Player.GetComponent<HealthController>().GetHurt(伤害);//扣血
             }
         }
     }
